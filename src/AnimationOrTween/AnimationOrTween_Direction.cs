@@ -1,0 +1,10 @@
+namespace AnimationOrTween
+{
+	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+	public enum Trigger { OnClick = 0, OnHover = 1, OnPress = 2, OnHoverTrue = 3, OnHoverFalse = 4, OnPressTrue = 5, OnPressFalse = 6, OnActivate = 7, OnActivateTrue = 8, OnActivateFalse = 9, OnDoubleClick = 10, OnSelect = 11, OnSelectTrue = 12, OnSelectFalse = 13 }
+	public enum EnableCondition { DoNothing = 0, EnableThenPlay = 1 }
+	/// <summary>
+	/// DisableAfterReverse and DisableAfterForward reuse Direction's -1 and 1 values.
+	/// </summary>
+	public enum DisableCondition { DoNotDisable = 0, DisableAfterReverse = -1, DisableAfterForward = 1 }  
+}

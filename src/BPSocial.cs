@@ -1,0 +1,6 @@
+public enum ActionFacebook{JustLogin, PostScreenShot, InviteFriend, PostFeed, InviteFriendSelector};
+public enum ActionState{Success,Error,Cancel,PermisionNotPermitted};
+/// <summary>
+/// Receives which Facebook action finished and how it ended.
+/// </summary>
+public delegate void FacebookActionFinishCallabck(ActionFacebook action, ActionState statae);

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RotateObj : MonoBehaviour {
+
+	// Update is called once per frame
+	void Update () {
+		// Spins about its own position on the Z axis at 8 degrees per second, independent of frame
+		// rate.
+		transform.RotateAround (transform.position, new Vector3(0.0f,0.0f,1.0f),8 * Time.deltaTime);
+	}
+}
