@@ -1,4 +1,3 @@
-public enum ActionFacebook{JustLogin, PostScreenShot, InviteFriend, PostFeed, InviteFriendSelector};
 public enum ActionState{Success,Error,Cancel,PermisionNotPermitted};
 /// <summary>
 /// Receives which Facebook action finished and how it ended.

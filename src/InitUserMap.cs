@@ -109,6 +109,13 @@ public class InitUserMap : MonoBehaviour
                     // integers in positions 1 and 2.
                     a = int.Parse(splitStr[1]);
                     b = int.Parse(splitStr[2]);
+                    if (UserLevelMap.construction == "undestroy" && UserLevelMap.userMap[a, b] == 0)
+                    {
+                        UserLevelMap.SetValueMatrix(a, b, 6);
+                        GameObject _itemUndestroy = Instantiate(itemUndestroy, recipient.transform.position, transform.rotation) as GameObject;
+                        _itemUndestroy.name = "undestroy " + a + " " + b;
+                        _itemUndestroy.transform.parent = Map.transform;
+                    }
                 }
             }
         }
@@ -139,6 +146,14 @@ public class InitUserMap : MonoBehaviour
             PlayerPrefs.SetString("UserMap", (string)userMap);
             PlayerPrefs.Save();
         }
+    }
+
+    /// <summary>
+    /// The tool buttons call this with "undestroy" or "clear".
+    /// </summary>
+    public void SetConstruction(string construction)
+    {
+        UserLevelMap.construction = construction;
     }
 
     public void ClearMap()

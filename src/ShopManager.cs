@@ -146,6 +146,14 @@ public class ShopManager : MonoBehaviour
         GameMananger.Instance.BomNo ();
     }
 
+    /// <summary>
+    /// The item buttons call this with the item's number before BuyItem.
+    /// </summary>
+    public void SelectItem(int type)
+    {
+        GameContext.typeItemShopSelect = type;
+    }
+
     public void BuyItem()
     {
         // Extra time (7) and extra life (9) are matched by literal values, not ItemShop members.
