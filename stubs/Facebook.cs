@@ -9,7 +9,7 @@ using UnityEngine;
 
 public delegate void InitDelegate();
 public delegate void FacebookDelegate(FBResult result);
-public enum HttpMethod { GET, POST, DELETE }
+public enum HttpMethod { GET, POST }
 
 public class FBResult
 {

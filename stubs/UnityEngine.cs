@@ -586,7 +586,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
-		public static float time { get { return (float)Engine.now; } }
 	}
 
 	public static class Application
