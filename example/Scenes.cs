@@ -61,6 +61,14 @@ public static class Scenes
 		return Make(name, "Untagged", parent).AddComponent<T>();
 	}
 
+	static GameObject MainCamera()
+	{
+		GameObject camera = Make("Main Camera", "MainCamera");
+		camera.transform.position = new Vector3(0, 0, -10);
+		camera.AddComponent<Camera>();
+		return camera;
+	}
+
 	static GameObject Tile(string name, string tag, float depth)
 	{
 		GameObject tile = Engine.Prefab(Make(name, tag));
@@ -97,9 +105,7 @@ public static class Scenes
 	public static void MainGame()
 	{
 		buttons.Clear();
-		GameObject camera = Make("Main Camera", "MainCamera");
-		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>();
+		MainCamera();
 
 		GameMananger game = Make<GameMananger>("GameMananger");
 		game.background = Tile("background", "background", 0.5f);
@@ -131,7 +137,7 @@ public static class Scenes
 		shop.lblNotification = Make<UILabel>("Label Notification", shop.bgNotification.transform);
 		shop.btnRemoteBomb = Make("Button RemoteBomb", "Untagged", null, false);
 		shop.lblTotalCoin = Make<UILabel>("Label TotalCoin");
-		shop.lblTotalCoinInShop = Make<UILabel>("Label TotalCoin", shop.shop.transform);
+		shop.lblTotalCoinInShop = Make<UILabel>("Label TotalCoin Shop", shop.shop.transform);
 		shop.listLblItem = new List<UILabel>();
 		int[] items = { 3, 5, 7, 10, 2, 1, 9 };
 		foreach (int item in items)
@@ -162,10 +168,7 @@ public static class Scenes
 	public static void UserMap()
 	{
 		buttons.Clear();
-		GameObject camera = Make("Main Camera", "MainCamera");
-		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>();
-		InitUserMap editor = camera.AddComponent<InitUserMap>();
+		InitUserMap editor = MainCamera().AddComponent<InitUserMap>();
 		editor.background = Tile("background", "background", 0.5f);
 		// Items stand in front of the background they are placed on, so a click finds them first.
 		editor.itemUndestroy = Tile("undestroy", "itemmap", 1f);

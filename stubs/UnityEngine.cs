@@ -34,7 +34,7 @@ namespace UnityEngine
 			loaded.Clear();
 			try { Scenes[name](); } finally { loading = false; }
 			foreach (GameObject go in loaded.ToArray())
-				if (go.activeInHierarchy) foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray()) Enable(b);
+				if (go.transform.parent == null && go.activeSelf) SetActive(go, true);
 		}
 
 		/// <summary>Takes an object out of the scene, as a prefab that Instantiate copies.</summary>

@@ -5,11 +5,6 @@ using Xunit;
 
 public class GameTests : World
 {
-	static void EnterTile(string tile)
-	{
-		GameObject.Find("PosBoom").SendMessage("OnTriggerEnter", Find<Collider>(tile));
-	}
-
 	static int Bombs { get { return Object.FindObjectsOfType<BoomPlayer>().Length; } }
 
 	[Fact]
@@ -50,11 +45,6 @@ public class GameTests : World
 		PlayerControler.Instance.curNumberBoom = 0;
 		EasyTouch.Tap(button);
 		Assert.Equal(2, Bombs);
-	}
-
-	static Vector3 Tile(string name)
-	{
-		return GameObject.Find(name).transform.position;
 	}
 
 	[Fact]

@@ -6,11 +6,6 @@ using Xunit;
 
 public class MapEditorTests : World
 {
-	static Vector3 Tile(string name)
-	{
-		return GameObject.Find(name).transform.position;
-	}
-
 	[Fact]
 	public void Start_draws_the_saved_grid_and_saves_it()
 	{

@@ -8,7 +8,7 @@ public class ShopTests : World
 
 	static void PlaceBomb()
 	{
-		GameObject.Find("PosBoom").SendMessage("OnTriggerEnter", Find<Collider>("background 2 4"));
+		EnterTile("background 2 4");
 		PlayerControler.Instance.InitBoom();
 	}
 

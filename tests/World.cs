@@ -41,6 +41,16 @@ public abstract class World
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
+	protected static Vector3 Tile(string name)
+	{
+		return GameObject.Find(name).transform.position;
+	}
+
+	protected static void EnterTile(string tile)
+	{
+		GameObject.Find("PosBoom").SendMessage("OnTriggerEnter", Find<Collider>(tile));
+	}
+
 	protected static string Text(string label)
 	{
 		return Find<UILabel>(label).text;
