@@ -25,6 +25,7 @@ public class ShopManager : MonoBehaviour
     public List<UILabel> listLblItem;
 
     private int totalCoin = 0;
+    private int notificationCount = 0;
 
     /// <summary>
     /// Looks up the scene instance on first access. FindObjectOfType gives null when no ShopManager
@@ -193,15 +194,19 @@ public class ShopManager : MonoBehaviour
 
     /// <summary>
     /// Fades in, holds for 2 seconds, then fades out. All calls share one label, so the latest text
-    /// replaces any earlier one.
+    /// replaces any earlier one and holds for its own 2 seconds.
     /// </summary>
     public IEnumerator showNotification(string notification)
     {
         TweenAlpha ta = bgNotification.GetComponent<TweenAlpha>();
         lblNotification.text = notification;
+        int number = ++notificationCount;
         ta.PlayForward();
         yield return new WaitForSeconds(2f);
-        ta.PlayReverse();
+        if (number == notificationCount)
+        {
+            ta.PlayReverse();
+        }
     }
 
     private void BuyItemBonusBom()

@@ -162,11 +162,13 @@ public class BPSocial : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Replays the action queued before login, using the arguments saved when that action was first
-	/// requested; JustLogin and Login do nothing here.
+	/// Replays the action queued before login once, using the arguments saved when that action was
+	/// first requested; JustLogin and Login do nothing here.
 	/// </summary>
 	void DoActionOnLoginFinish(){
-		switch(actionAfterLogin){
+		ActionFacebook action = actionAfterLogin;
+		actionAfterLogin = ActionFacebook.JustLogin;
+		switch(action){
 		case ActionFacebook.PostScreenShot:
 			PostScreenShot(postScreenshot_content, onActionFinishCallback);
 			break;
@@ -207,8 +209,8 @@ public class BPSocial : MonoBehaviour {
 			actionAfterLogin = ActionFacebook.InviteFriend;
 			StartCoroutine(Login(null));
 		} else {
-			// The friend list is fetched only once; later calls reuse it and continue from the
-			// saved offset.
+			// The friend list is fetched once it has come without error; later calls reuse it and
+			// continue from the saved offset.
 			if (friends == null) {
 				friends = new ArrayList();
 				FB.API("/" + apiVersion + "/me/invitable_friends", HttpMethod.GET, GetListFriendCallBack);
@@ -220,6 +222,7 @@ public class BPSocial : MonoBehaviour {
 	
 	public void GetListFriendCallBack(FBResult result) {
 		if (!string.IsNullOrEmpty(result.Error)) {
+			friends = null;
 			onActionFinishCallback(ActionFacebook.InviteFriend, ActionState.Error);
 		}
 		else {
@@ -284,25 +287,28 @@ public class BPSocial : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The screenshot coroutine only runs after the end of the frame, so the permitted branch
-	/// encodes the texture left by the previous call.
+	/// The screenshot is taken at the end of the frame, once publish permission is known, and posted
+	/// after it.
 	/// </summary>
 	public void PostScreenShot(string content, FacebookActionFinishCallabck onActionFinishCallback){
 
 		this.onActionFinishCallback = onActionFinishCallback;
-		
-		StartCoroutine(TakeScreenshot());
 		
 		if (!publishActionPermissed) {
 			postScreenshot_content = content;
 			actionAfterLogin = ActionFacebook.PostScreenShot;
 			StartCoroutine(LoginForPushlishAction());
 		} else {
-			WWWForm wwwForm = new WWWForm();
-			wwwForm.AddBinaryData("image", postScreenshot_texture.EncodeToPNG());
-			wwwForm.AddField("message", content);
-			FB.API("/me/photos", HttpMethod.POST, PostPhotoCallBack, wwwForm);
+			StartCoroutine(PostPhoto(content));
 		}
+	}
+
+	IEnumerator PostPhoto(string content){
+		yield return StartCoroutine(TakeScreenshot());
+		WWWForm wwwForm = new WWWForm();
+		wwwForm.AddBinaryData("image", postScreenshot_texture.EncodeToPNG());
+		wwwForm.AddField("message", content);
+		FB.API("/me/photos", HttpMethod.POST, PostPhotoCallBack, wwwForm);
 	}
 
 	private void PostPhotoCallBack(FBResult result){
@@ -329,6 +335,7 @@ public class BPSocial : MonoBehaviour {
 		tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		tex.Apply();
 
+		if (postScreenshot_texture != null) Destroy(postScreenshot_texture);
 		postScreenshot_texture = tex;
 	}
 

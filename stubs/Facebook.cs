@@ -102,7 +102,10 @@ public static class FB
 		if (method == HttpMethod.GET && path == "/me/permissions")
 			return Answer(new { data = permissions.Select(p => new { permission = p, status = "granted" }) });
 		if (method == HttpMethod.GET && path == "/me/invitable_friends")
+		{
+			if (!permissions.Contains("user_friends")) return Refuse("(#200) user_friends is needed");
 			return Answer(new { data = friends.Select((name, i) => new { id = "friend" + i, name, picture = new { data = new { url = "/friend" + i + "/picture" } } }) });
+		}
 		if (method == HttpMethod.POST && (path == "/me/photos" || path == "/me/feed"))
 		{
 			if (!permissions.Contains("publish_actions")) return Refuse("(#200) publish_actions is needed");

@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static double now;
 		static int frame;
 
-		class Routine { public MonoBehaviour owner; public string name; public IEnumerator body; public double due; public bool endOfFrame; public int frame; }
+		class Routine { public MonoBehaviour owner; public string name; public IEnumerator body; public double due; public bool endOfFrame; public int frame; public Coroutine handle; }
 		class Timer { public double due; public int frame; public Action action; }
 		static List<Routine> routines = new List<Routine>();
 		static List<Timer> timers = new List<Timer>();
@@ -133,9 +133,11 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 		}
 
-		internal static void Run(MonoBehaviour owner, IEnumerator body, string name)
+		internal static Coroutine Run(MonoBehaviour owner, IEnumerator body, string name)
 		{
-			Step(new Routine { owner = owner, body = body, name = name });
+			Routine r = new Routine { owner = owner, body = body, name = name, handle = new Coroutine() };
+			Step(r);
+			return r.handle;
 		}
 
 		internal static void Stop(MonoBehaviour owner, string name)
@@ -145,7 +147,7 @@ namespace UnityEngine
 
 		static void Resume(Func<Routine, bool> due)
 		{
-			foreach (Routine r in routines.Where(due).ToList())
+			foreach (Routine r in routines.Where(r => due(r) && !(r.body.Current is Coroutine inner && !inner.done)).ToList())
 			{
 				routines.Remove(r);
 				if (Alive(r.owner)) Step(r);
@@ -156,7 +158,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				if (!r.body.MoveNext()) return;
+				if (!r.body.MoveNext()) { r.handle.done = true; return; }
 			}
 			catch (Exception e) { Debug.LogException(e); return; }
 			WaitForSeconds wait = r.body.Current as WaitForSeconds;
@@ -329,9 +331,9 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		public void StartCoroutine(IEnumerator routine)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Engine.Run(this, routine, null);
+			return Engine.Run(this, routine, null);
 		}
 
 		public void StartCoroutine(string methodName)
@@ -616,6 +618,12 @@ namespace UnityEngine
 	{
 		public float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	/// <summary>A started coroutine; a coroutine that yields it goes on once it has finished.</summary>
+	public class Coroutine
+	{
+		internal bool done;
 	}
 
 	public class WaitForEndOfFrame

@@ -96,7 +96,35 @@ public class FacebookTests : World
 		post();
 		FB.permissions.Remove("publish_actions");
 		post();
+		BPSocial.Instance.StartCoroutine(BPSocial.Instance.LoginForPushlishAction());
+		Scenes.Frames(0.2f);
 		Assert.Equal(new[] { "JustLogin PermisionNotPermitted", action + " Success", action + " Error" }, outcomes);
+	}
+
+	[Fact]
+	public void Screenshot_is_taken_then_posted_when_publish_actions_is_already_granted()
+	{
+		BPSocial.Instance.PostFeed("score", "name", "about", "link", "picture", Finished);
+		Scenes.Frames(0.2f);
+		BPSocial.Instance.PostScreenShot("score", Finished);
+		Scenes.Frames(0.2f);
+		Assert.Equal(new[] { "PostFeed Success", "PostScreenShot Success" }, outcomes);
+	}
+
+	[Fact]
+	public void A_friend_list_that_failed_is_fetched_again_by_the_next_invite()
+	{
+		Friends(2);
+		BPSocial.Instance.StartCoroutine(BPSocial.Instance.Login(null));
+		Scenes.Frames(0.2f);
+		FB.permissions.Remove("user_friends");
+		BPSocial.Instance.InviteFriend(Finished);
+		Scenes.Frames(0.2f);
+		FB.permissions.Add("user_friends");
+		BPSocial.Instance.InviteFriend(Finished);
+		Scenes.Frames(0.2f);
+		Assert.Equal(2, FB.requestsSent.Single().Length);
+		Assert.Equal(new[] { "InviteFriend Error", "InviteFriend Success" }, outcomes);
 	}
 
 	[Fact]
