@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static double now;
 		static int frame;
 
-		class Routine { public MonoBehaviour owner; public string name; public IEnumerator body; public double due; public bool endOfFrame; public int frame; public Coroutine handle; }
+		class Routine : Coroutine { public MonoBehaviour owner; public string name; public IEnumerator body; public double due; public bool endOfFrame; public int frame; }
 		class Timer { public double due; public int frame; public Action action; }
 		static List<Routine> routines = new List<Routine>();
 		static List<Timer> timers = new List<Timer>();
@@ -135,9 +135,9 @@ namespace UnityEngine
 
 		internal static Coroutine Run(MonoBehaviour owner, IEnumerator body, string name)
 		{
-			Routine r = new Routine { owner = owner, body = body, name = name, handle = new Coroutine() };
+			Routine r = new Routine { owner = owner, body = body, name = name };
 			Step(r);
-			return r.handle;
+			return r;
 		}
 
 		internal static void Stop(MonoBehaviour owner, string name)
@@ -158,7 +158,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				if (!r.body.MoveNext()) { r.handle.done = true; return; }
+				if (!r.body.MoveNext()) { r.done = true; return; }
 			}
 			catch (Exception e) { Debug.LogException(e); return; }
 			WaitForSeconds wait = r.body.Current as WaitForSeconds;
