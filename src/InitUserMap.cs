@@ -51,24 +51,21 @@ public class InitUserMap : MonoBehaviour
         {
             for (int j = 0; j < UserLevelMap.maxJLevelMap; j++)
             {
-                int _i = i;
-                int _j = j;
-
                 // Only values 0 and 6 are drawn; any other value in a cell leaves that cell empty.
-                if (UserLevelMap.userMap[_i, _j] == 0)
+                if (UserLevelMap.userMap[i, j] == 0)
                 {
                     // Cells are 0.5 units apart and rows go downward, e.g. cell (2, 4) sits at
                     // (2.0, -1.0).
                     GameObject _bg = Instantiate(background, new Vector3(j * 0.5f, -i * 0.5f), transform.rotation) as GameObject;
                     // The name holds the row and column after spaces; Update and Eraser parse them
                     // back, so the format must stay "word i j".
-                    _bg.name = "background " + _i + " " + _j;
+                    _bg.name = "background " + i + " " + j;
                     _bg.transform.parent = Map.transform;
                 }
-                else if (UserLevelMap.userMap[_i, _j] == 6)
+                else if (UserLevelMap.userMap[i, j] == 6)
                 {
                     GameObject _itemUndestroy = Instantiate(itemUndestroy, new Vector3(j * 0.5f, -i * 0.5f), transform.rotation) as GameObject;
-                    _itemUndestroy.name = "undestroy " + _i + " " + _j;
+                    _itemUndestroy.name = "undestroy " + i + " " + j;
                     _itemUndestroy.transform.parent = Map.transform;
                 }
             }
@@ -129,21 +126,21 @@ public class InitUserMap : MonoBehaviour
         {
             // Every queued item is zeroed in the grid and destroyed, then the queue is emptied so
             // nothing is processed twice.
-            foreach (GameObject gameObject in touchList2)
+            foreach (GameObject item in touchList2)
             {
-                string[] splitStr = gameObject.name.Split(' ');
+                string[] splitStr = item.name.Split(' ');
                 int _i = int.Parse(splitStr[1]);
                 int _j = int.Parse(splitStr[2]);
 
                 UserLevelMap.SetValueMatrix(_i, _j, 0);
 
-                Destroy((GameObject)gameObject);
+                Destroy(item);
             }
             touchList2.Clear();
 
             // Saved every frame while in "clear" mode, even when nothing was erased.
             string userMap = Singleton.Instance().ConverIntMatrixToString(UserLevelMap.userMap);
-            PlayerPrefs.SetString("UserMap", (string)userMap);
+            PlayerPrefs.SetString("UserMap", userMap);
             PlayerPrefs.Save();
         }
     }
@@ -158,9 +155,9 @@ public class InitUserMap : MonoBehaviour
 
     public void ClearMap()
     {
-        foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("itemmap"))
+        foreach (GameObject item in GameObject.FindGameObjectsWithTag("itemmap"))
         {
-            Destroy((GameObject)gameObject);
+            Destroy(item);
         }
         for (int i = 0; i < UserLevelMap.maxILevelMap; i++)
         {
@@ -173,7 +170,7 @@ public class InitUserMap : MonoBehaviour
         }
 
         string userMap = Singleton.Instance().ConverIntMatrixToString(UserLevelMap.userMap);
-        PlayerPrefs.SetString("UserMap", (string)userMap);
+        PlayerPrefs.SetString("UserMap", userMap);
         PlayerPrefs.Save();
     }
 
