@@ -400,38 +400,29 @@ public class BPSocial : MonoBehaviour {
 			StartCoroutine(Login(null));
 		}else{
 
-			string actionTitle = title;
-			string actionMessage = message;
-			string[] actionFilters = filters;
-			int actionSelectedFilter = selectedFilter;
-			List<string> actionCustomLoopFilters = customLoopFilters;
-			List<string> actionExclusionList = exclusionList;
-			string actionMaxRecipients = maxRecipients;
-			string actionData = data;
-			string actionRecipients = recipients;
 			// An empty or non-numeric maxRecipients leaves the recipient limit null.
 			Nullable<int> mr = null;
-			if (actionMaxRecipients != string.Empty) {
+			if (maxRecipients != string.Empty) {
 				try {
-					mr = int.Parse(actionMaxRecipients);
+					mr = int.Parse(maxRecipients);
 				} catch (Exception) {
 				}
 			}
 
-			string[] actionRecipientsArray = actionRecipients == string.Empty ? null : actionRecipients.Split(new char[] { ',' });
+			string[] actionRecipientsArray = recipients == string.Empty ? null : recipients.Split(new char[] { ',' });
 
 			List<object> actionFiltersArray = new List<object>();
 			// Filter 0 means no named filter; a higher index adds that filter's name.
-			if (actionSelectedFilter > 0) {
-				actionFiltersArray.Add("{'name':'" + actionFilters[actionSelectedFilter] + "', 'user_ids':'[]'}");
+			if (selectedFilter > 0) {
+				actionFiltersArray.Add("{'name':'" + filters[selectedFilter] + "', 'user_ids':'[]'}");
 			}
-			if (actionCustomLoopFilters.Count > 0) {
-				for (int i = 0; i < actionCustomLoopFilters.Count; i++) {
+			if (customLoopFilters.Count > 0) {
+				for (int i = 0; i < customLoopFilters.Count; i++) {
 					// Each custom filter needs an exclusion entry at the same index.
-					actionFiltersArray.Add(new FBAppRequestsFilterGroup(actionCustomLoopFilters[i], actionExclusionList[i].Split(new char[] { ',' }).ToList<string>()));
+					actionFiltersArray.Add(new FBAppRequestsFilterGroup(customLoopFilters[i], exclusionList[i].Split(new char[] { ',' }).ToList<string>()));
 				}
 			}
-			FB.AppRequest(actionMessage, null, (actionFiltersArray.Count > 0) ? actionFiltersArray : null, actionRecipientsArray, mr, actionData, actionTitle, InviteFriendSelectorCallback);
+			FB.AppRequest(message, null, (actionFiltersArray.Count > 0) ? actionFiltersArray : null, actionRecipientsArray, mr, data, title, InviteFriendSelectorCallback);
 		}
 	}
 
