@@ -46,11 +46,11 @@ public class Setting : MonoBehaviour {
     {
         int soundState = PlayerPrefs.GetInt("StateSound");
         SoundManager.SoundConfig();
-        if (soundState == 2)// on
+        if (soundState == SoundManager.SOUND_ON)
         {
             toggleSound[0].startsActive = true;
         }
-        else if (soundState == 1)
+        else if (soundState == SoundManager.SOUND_OFF)
         {
             toggleSound[1].startsActive = true;
         }
@@ -111,19 +111,19 @@ public class Setting : MonoBehaviour {
     {
         if(UIToggle.current.value == true && UIToggle.current.name.Equals(toggleSound[0].name))
         {
-            if (PlayerPrefs.GetInt("StateSound") != 2)
+            if (PlayerPrefs.GetInt("StateSound") != SoundManager.SOUND_ON)
             {
                 Debug.Log("Sound On");
-                PlayerPrefs.SetInt("StateSound", 2);
+                PlayerPrefs.SetInt("StateSound", SoundManager.SOUND_ON);
                 SoundManager.SoundConfig();
             }
         }
         else if(UIToggle.current.value == true && UIToggle.current.name.Equals(toggleSound[1].name))
         {
-            if (PlayerPrefs.GetInt("StateSound") != 1)
+            if (PlayerPrefs.GetInt("StateSound") != SoundManager.SOUND_OFF)
             {
                 Debug.Log("Sound Off");
-                PlayerPrefs.SetInt("StateSound", 1);
+                PlayerPrefs.SetInt("StateSound", SoundManager.SOUND_OFF);
                 SoundManager.SoundConfig();
             }
                 
